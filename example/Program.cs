@@ -16,6 +16,8 @@ public static class Program
 	{
 		Application.Loader = Build;
 		Application.LoadLevel(0);
+		// The first frame shows the level before any command.
+		Console.WriteLine(Run("wait 0.02"));
 		string line;
 		while (Application.Ended == null && (line = Console.ReadLine()) != null)
 			Console.WriteLine(Run(line));
