@@ -312,9 +312,9 @@ namespace EVP
 				GoogleAnalytics.instance.LogScreen("Video Watched - Save Me");
 			}
 
-			// The loading panel timing starts over. once stays true, so the interstitial is not
-			// shown again.
+			// The level goes on: the loading panel, the interstitial and the score run again at its end.
 			AdTimer = 0f;
+			once = scoreCount = false;
 
 			if (BusCollisionCheck.BusCrashed) {
 				videoWatched = true;

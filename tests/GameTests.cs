@@ -137,6 +137,20 @@ public class GameTests
 	}
 
 	[Fact]
+	public void AfterSaveMeTheLevelEndsAsAnyLevelDoes()
+	{
+		Play();
+		Program.Run("crash");
+		Program.Run("wait 3");
+		Program.Run("WatchVideoFun");
+		Program.Run("park");
+		Assert.NotEqual("", Program.Game.BonusTime.text);
+		Assert.StartsWith("[] ", Program.Run("wait 5"));
+		Assert.Equal(1, Logged("LogScreen Level1Completed"));
+		Assert.Equal(2, Logged("ShowInterstitial"));
+	}
+
+	[Fact]
 	public void MissingOrFailedVideoSaysSo()
 	{
 		Play();
