@@ -30,6 +30,7 @@ public class GameTests
 	public void LevelStartLoadsTheLevelAndHidesThePanels()
 	{
 		int earned = Earned;
+		Time.timeScale = 0f;
 		Assert.StartsWith("[] ", Play(3));
 		Assert.NotNull(GameObject.Find("Level3(Clone)"));
 		Assert.Equal(earned.ToString(), Program.Game.Mymoney.text);
@@ -95,7 +96,7 @@ public class GameTests
 		Assert.StartsWith("[PanelPreClose]", Program.Run("PauseMenu"));
 		Assert.StartsWith("[] ", Program.Run("BackToGame"));
 		Assert.Equal(1f, Time.timeScale);
-		Program.Run("escape");
+		Assert.StartsWith("[PanelPreClose]", Program.Run("escape"));
 		Assert.Equal("Quit", Program.Run("EixtGame"));
 		Assert.Equal(1, Logged("LogScreen Quit - No") * Logged("LogScreen Quit - Yes"));
 	}
