@@ -157,10 +157,8 @@ public class GameTests
 		Play();
 		Program.Run("crash");
 		AdColony.VideoFails = true;
-		Program.Run("WatchVideoFun");
-		Assert.Equal("Video Failed...", GameObject.Find("Txt_AdColony").GetComponent<UnityEngine.UI.Text>().text);
-		Assert.StartsWith("[LevelFailed]", Program.Run("PlayV4VCAd NOZONE true false"));
-		Assert.Equal("No Video Available", GameObject.Find("Txt_AdColony").GetComponent<UnityEngine.UI.Text>().text);
+		Assert.Contains("[LevelFailed] Txt_AdColony: Video Failed... |", Program.Run("WatchVideoFun"));
+		Assert.Contains("[LevelFailed] Txt_AdColony: No Video Available |", Program.Run("PlayV4VCAd NOZONE true false"));
 		Assert.True(AdColony.IsV4VCAvailable("YOUR_ADCOLONY_FALLBACK_ZONE_ID"));
 	}
 
