@@ -14,13 +14,18 @@ public static class Program
 
 	static void Main()
 	{
-		Application.Loader = Build;
-		Application.LoadLevel(0);
-		// The first frame shows the level before any command.
-		Console.WriteLine(Run("wait 0.02"));
+		Console.WriteLine(Begin());
 		string line;
 		while (Application.Ended == null && (line = Console.ReadLine()) != null)
 			Console.WriteLine(Run(line));
+	}
+
+	// Loads the game scene and shows its first frame.
+	public static string Begin()
+	{
+		Application.Loader = Build;
+		Application.LoadLevel(0);
+		return Run("wait 0.02");
 	}
 
 	// Builds the game scene, with the fields its inspector sets.

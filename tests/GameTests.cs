@@ -15,9 +15,7 @@ public class GameTests
 		LevelsManager.LevelsName = level;
 		AdColony.VideoFails = false;
 		Application.Ended = null;
-		Application.Loader = Program.Build;
-		Application.LoadLevel(0);
-		return Program.Run("wait 0.02");
+		return Program.Begin();
 	}
 
 	int Logged(string line) { return log.ToString().Split(line + Environment.NewLine).Length - 1; }
