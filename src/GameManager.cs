@@ -100,8 +100,8 @@ namespace EVP
 					if (GoogleAnalytics.instance) {
 						GoogleAnalytics.instance.LogScreen("Level" + LevelsManager.LevelsName + "Completed");
 						print ("Level" + LevelsManager.LevelsName + " Completed");
-						scoreCount = true;
 					}
+					scoreCount = true;
                     // GameTime stops counting down once the level is cleared, so the bonus is a
                     // third of the time left. For example, 100 seconds left gives a bonus of 33,
                     // and a Score of 20 adds 53 to TotalEarning.

@@ -51,10 +51,13 @@ public class GameTests
 		Assert.Equal("239", Program.Game.Timer.text);
 	}
 
-	[Fact]
-	public void ParkingAddsTheBonusOnceAndShowsOneInterstitial()
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void ParkingAddsTheBonusOnceAndShowsOneInterstitial(bool analytics)
 	{
 		Play(5);
+		if (!analytics) GoogleAnalytics.instance = null;
 		int earned = Earned;
 		GameManager.GameTime = 100;
 		GameManager.Score = 20;
@@ -65,7 +68,7 @@ public class GameTests
 		Assert.StartsWith("[] ", Program.Run("wait 5"));
 		Assert.Equal(earned + 53, Earned);
 		Assert.Equal(1, PlayerPrefs.GetInt("Level6"));
-		Assert.Equal(1, Logged("LogScreen Level5Completed"));
+		Assert.Equal(analytics ? 1 : 0, Logged("LogScreen Level5Completed"));
 		Assert.Equal(1, Logged("ShowInterstitial"));
 	}
 
