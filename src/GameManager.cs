@@ -65,8 +65,7 @@ namespace EVP
 			GamePause = false;
 			Timer = GameObject.Find ("TimeRemaning").GetComponent<Text> ();
 
-			// -1 keeps the screen from sleeping during play.
-			Screen.sleepTimeout = -1;
+			Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
 			LevelFailed.SetActive(false);
 			AdmobManager.instance.RequestInterstitial(false);

@@ -111,6 +111,8 @@ namespace UnityEngine
 
 	public static class Screen { public static int sleepTimeout; }
 
+	public static class SleepTimeout { public const int NeverSleep = -1; }
+
 	public static class Debug { public static void Log(object message) { Console.WriteLine(message); } }
 
 	public static class Application

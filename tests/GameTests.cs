@@ -34,7 +34,7 @@ public class GameTests
 		Assert.Equal(earned.ToString(), Program.Game.Mymoney.text);
 		Assert.True(AdColony.IsV4VCAvailable("YOUR_ADCOLONY_ZONE_ID"));
 		Assert.Equal(1, Logged("RequestInterstitial") * Logged("DestroyBannerAd"));
-		Assert.Equal(-1, Screen.sleepTimeout);
+		Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
 		Assert.Equal(1f, Time.timeScale);
 	}
 
